@@ -1,0 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class GameData
+{
+    public int currentStageIndex;
+    public int currentMoney = 1000;
+
+    // ShopManager의 List<ShopItem>를 분리 저장
+    public List<ShopItemType> itemTypes = new List<ShopItemType>();
+    /// <summary>
+    /// itemCounts[i] belongs to itemTypes[i]. Keep both lists the same length and order.
+    /// </summary>
+    public List<int> itemCounts = new List<int>();
+}

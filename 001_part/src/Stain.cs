@@ -1,0 +1,12 @@
+using UnityEngine;
+
+// 로봇의 얼룩 (클릭으로 제거)
+public class Stain : MonoBehaviour
+{
+    public void Clean()
+    {
+        Debug.Log("로봇의 얼룩을 제거했습니다.");
+        // Destroy takes effect at the end of the frame, so the stain still exists until then.
+        Destroy(gameObject); // 얼룩 제거
+    }
+}
