@@ -45,6 +45,8 @@ public class AnimalishNpcVoice : MonoBehaviour
     /// </summary>
     public void Play(string text)
     {
+        if (string.IsNullOrEmpty(text)) return;
+
         int sr = AudioSettings.outputSampleRate;
 
         // 대략 길이 계산(넉넉하게)
@@ -57,7 +59,7 @@ public class AnimalishNpcVoice : MonoBehaviour
             else estSec += unitSec + gapSec;
         }
         // Extra slack covers per-tone rounding up. For example, "hi!" gives 2×0.067 + 0.12 + 0.2 =
-        // 0.454 s. An empty string yields 0.2 s of silence.
+        // 0.454 s.
         estSec += 0.20f; // 여유
 
         int totalSamples = Mathf.CeilToInt(estSec * sr);
@@ -122,6 +124,7 @@ public class AnimalishNpcVoice : MonoBehaviour
                 continue;
             }
 
+            // 숫자/특수문자도 대충 톤으로 처리 가능 (원하면 분기 추가)
             // The same character always gets the same pitch. ch % 17 gives 0..16, and |x-8|/8 maps
             // that to 0..1. For example, 'A' (65) gives 14, then 0.75, then baseFreq × 1.08.
             float f = CharToFreq(ch);

@@ -164,6 +164,8 @@ public class BankruptcyEndingDirector : MonoBehaviour
 
         foreach (char c in fullText)
         {
+            // Appending one char per step rebuilds the string each frame, which is fine for short
+            // lines.
             targetText.text += c;
             yield return new WaitForSecondsRealtime(charInterval);
         }

@@ -17,6 +17,10 @@ public class CreditsAutoManualScroll : MonoBehaviour
     public class InputToggleEntry
     {
         public InputAction action;
+
+        /// <summary>
+        /// Entries default to enabled when created in the inspector.
+        /// </summary>
         public bool enabled = true;
     }
 

@@ -27,7 +27,7 @@ public class DayClearEndingDirector : MonoBehaviour
     [SerializeField] private AudioClip gunshotClip;     // 총성 클립
 
     [Header("Typing (LINE3)")]
-    [SerializeField] private float charInterval = 0.04f;
+    [SerializeField] private float charInterval = 0.04f;   // 글자 간격
 
     [Header("Clear Timing")]
     [SerializeField] private float clearAppearDelay = 3f; // 총성 이후 3초 뒤 CLEAR 표시

@@ -71,6 +71,8 @@ public class DayStartAndSceneLoader : MonoBehaviour
     private IEnumerator StartDayRoutine()
     {
         // "N일차 시작하겠습니다" 표시
+        if (GlobalDataManager.Instance != null)
+            dayNumber = GlobalDataManager.Instance.currentStageIndex + 1;
         if (dayText != null)
         {
             dayText.text = string.Format(messageFormat, dayNumber);

@@ -8,15 +8,37 @@ public class EconomyManager : MonoBehaviour
     public static EconomyManager Instance { get; private set; }
     public int CurrentMoney => currentMoney;
 
-    public int currentMoney;
-    public bool isTaxFreeToday;
+    [Header("Money")]
+    public int currentMoney = 0;
 
-    public int rewardAmount;
-    public int penaltyAmount;
+    [Header("Policy")]
+    public bool isTaxFreeToday = false;
+
+    public int rewardAmount = 1000;
+    public int penaltyAmount = 500;
 
     void Awake()
     {
-        Instance = this;
+        if (Instance == null)
+        {
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void Start()
+    {
+        // GlobalDataManager에서 로드된 값 사용
+        if (GlobalDataManager.Instance != null)
+        {
+            // Picks up the loaded amount, which depends on GlobalDataManager having set Data
+            // before this Start runs.
+            currentMoney = GlobalDataManager.Instance.currentMoney;
+        }
     }
 
     void OnEnable()
@@ -57,6 +79,7 @@ public class EconomyManager : MonoBehaviour
         }
     }
 
+    // 돈 추가
     public void AddMoney(int amount)
     {
         currentMoney += amount;
@@ -68,6 +91,8 @@ public class EconomyManager : MonoBehaviour
             GlobalDataManager.Instance.UpdateMoney(amount);
         }
     }
+
+    // 돈 차감 (페널티 등)
     public void SubtractMoney(int amount)
     {
         // Floored at zero: 30 minus 50 leaves 0.

@@ -43,6 +43,8 @@ public class EndingManager : MonoBehaviour
         // exceeds the balance ends the game.
         if (EconomyManager.Instance != null && EconomyManager.Instance.CurrentMoney <= 0)
             StartCoroutine(BankruptcySequence()); // 코루틴으로 분리
+        else if (stage != null && stage.isDayEnded)
+            CheckEnding();
     }
 
     /// <summary>

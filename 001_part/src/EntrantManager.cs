@@ -9,9 +9,15 @@ public class EntrantManager : MonoBehaviour
 {
     public static EntrantManager Instance { get; private set; }
 
+    // 다른 스크립트(PassButtonController 등) 호환용
     public static event System.Action<EntrantState> OnStateChanged;
+
     public static event System.Action<IdentificationData> OnNewEntrantLoaded;
+
+    // 판정 결과 이벤트
     public static event System.Action<bool, DecisionType> OnDecisionResult;
+
+    // 게임 오버 (인간 통과) 이벤트
     public static event System.Action OnGameOver;
 
     [Header("Current Status")]
@@ -31,8 +37,10 @@ public class EntrantManager : MonoBehaviour
     public float contradictProb = 0.1f;
     public float defectProb = 0.1f;
 
-    private int approvedHumanCount;
-    public int ApprovedHumanCount => approvedHumanCount;
+    /// <summary>
+    /// Drives the human-approval ending; only approved humans add to it.
+    /// </summary>
+    public int ApprovedHumanCount { get; private set; }
 
     void Awake()
     {
@@ -52,6 +60,14 @@ public class EntrantManager : MonoBehaviour
 
     public void RequestSpawn()
     {
+        // 값이 비정상이면 즉시 보정
+        if (humanProb < 0f) humanProb = 0f;
+        if (humanProb > 1f) humanProb = 1f;
+        if (contradictProb < 0f) contradictProb = 0f;
+        if (contradictProb > 1f) contradictProb = 1f;
+        if (defectProb < 0f) defectProb = 0f;
+        if (defectProb > 1f) defectProb = 1f;
+
         StartCoroutine(SpawnSequence());
     }
 
@@ -102,16 +118,22 @@ public class EntrantManager : MonoBehaviour
         ChangeState(EntrantState.Waiting);
     }
 
+    // --- 상태 변경 ---
     public void ChangeState(EntrantState newState)
     {
         currentState = newState;
         OnStateChanged?.Invoke(newState);
     }
 
+    // --- 판정 및 결과 처리 ---
     public void ConfirmDecision(DecisionType playerDecision)
     {
         // Clicks are ignored until an entrant has been loaded.
         if (currentData == null) return;
+
+        // Decisions are ignored outside Waiting, so repeated clicks do nothing once
+        // the state changes.
+        if (currentState != EntrantState.Waiting) return;
 
         ChangeState(EntrantState.Decided);
 
@@ -133,6 +155,7 @@ public class EntrantManager : MonoBehaviour
                 // count and no next spawn.
                 if (isActuallyHuman)
                 {
+                    ApprovedHumanCount++;
                     TriggerGameOver();
                     return;
                 }
@@ -198,6 +221,9 @@ public class EntrantManager : MonoBehaviour
         }
     }
 
+    // =======================
+    // Explicit result methods (UI 버튼에 바로 연결)
+    // =======================
     public void OnClickPass()
     {
         ConfirmDecision(DecisionType.Pass);

@@ -7,6 +7,9 @@ using UnityEngine;
 public class EntrantProfile : ScriptableObject
 {
     // 캐릭터가 평소에 하는 약간 이상한말
+    /// <summary>
+    /// Per-profile lines in an Inspector text area.
+    /// </summary>
     [TextArea]
     public string[] Dialogue_Normal;
 }

@@ -7,8 +7,13 @@ public class EntrantVisual : MonoBehaviour
 {
     public SpriteRenderer headRenderer;
     public SpriteRenderer bodyRenderer;
-    public Sprite[] headLibrary;
-    public Sprite[] bodyLibrary;
+
+    /// <summary>
+    /// The libraries must match EntrantManager's sprite arrays in order, since the indexes come
+    /// from those arrays.
+    /// </summary>
+    public Sprite[] headLibrary; // = EntrantManager.headSprites
+    public Sprite[] bodyLibrary; // = EntrantManager.bodySprites
 
     public void ApplyVisual(IdentificationData data)
     {

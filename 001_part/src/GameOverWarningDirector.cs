@@ -21,7 +21,7 @@ public class GameOverWarningDirector : MonoBehaviour
     [SerializeField] private AudioClip sirenClip;
 
     [Header("Typing")]
-    [SerializeField] private float charInterval = 0.04f;
+    [SerializeField] private float charInterval = 0.04f;   // 글자 간격
     [SerializeField] private float endDelay = 3f; // 타이핑 끝난 뒤 대기
 
     [Header("Flow")]

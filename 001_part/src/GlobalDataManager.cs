@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using System.IO;
 
 /// <summary>
 /// Persistent singleton that holds money, day and item counts. Every change is written straight to
@@ -16,9 +15,10 @@ public class GlobalDataManager : MonoBehaviour
     // [핵심 변경] 인벤토리를 Dictionary로 관리 (Type -> 개수)
     public Dictionary<ShopItemType, int> inventory = new Dictionary<ShopItemType, int>();
 
-    private string savePath;
-
     // --- 편의 기능: 상점 매니저가 Data 부르는 것을 덜 귀찮게 하기 위해 프로퍼티 추가 ---
+    /// <summary>
+    /// Money and stage pass straight through to Data, so Data must be set before they are read.
+    /// </summary>
     public int currentMoney
     {
         get { return Data.currentMoney; }
@@ -42,13 +42,12 @@ public class GlobalDataManager : MonoBehaviour
         }
         else
         {
-            // A later copy destroys itself and returns before setting savePath or loading, so only
+            // A later copy destroys itself and returns before loading, so only
             // the first instance ever reads or writes the file.
             Destroy(gameObject);
             return;
         }
 
-        savePath = Path.Combine(Application.persistentDataPath, "SaveFile.json");
         LoadGame();
     }
 
@@ -63,6 +62,7 @@ public class GlobalDataManager : MonoBehaviour
         SaveGame();
     }
 
+    // -------- Items ----------
     // [핵심] 아이템 추가 (Dictionary 방식)
     public void AddItem(ShopItemType type, int amount = 1)
     {
@@ -80,21 +80,7 @@ public class GlobalDataManager : MonoBehaviour
         SaveGame();
     }
 
-    // [핵심] 아이템 사용
-    public bool UseItem(ShopItemType type)
-    {
-        // Returns false without saving when the type is missing or already at zero, so this never
-        // takes a count below zero.
-        if (inventory.ContainsKey(type) && inventory[type] > 0)
-        {
-            inventory[type]--;
-            Debug.Log($"[아이템 사용] {type} 남은 개수: {inventory[type]}");
-            SaveGame();
-            return true;
-        }
-        return false;
-    }
-
+    // -------- Day Control ----------
     // 일차 종료
     public void CompleteDay()
     {
@@ -104,6 +90,7 @@ public class GlobalDataManager : MonoBehaviour
         SaveGame();
     }
 
+    // -------- Save System ----------
     // 새 게임 초기화
     public void StartNewGame()
     {
@@ -148,13 +135,12 @@ public class GlobalDataManager : MonoBehaviour
             Data.itemCounts.Add(kvp.Value);
         }
 
-        string json = JsonUtility.ToJson(Data, true);
-        File.WriteAllText(savePath, json);
+        GameSaveSystem.Save(Data);
     }
 
     public void LoadGame()
     {
-        if (!File.Exists(savePath))
+        if (!GameSaveSystem.HasSave())
         {
             Debug.Log("저장된 파일이 없어 새 게임으로 시작합니다.");
             StartNewGame();
@@ -163,8 +149,7 @@ public class GlobalDataManager : MonoBehaviour
 
         try
         {
-            string json = File.ReadAllText(savePath);
-            Data = JsonUtility.FromJson<GameData>(json);
+            Data = GameSaveSystem.Load();
 
             // [중요] 불러온 리스트 데이터를 Dictionary로 복구
             inventory.Clear();
@@ -183,7 +168,6 @@ public class GlobalDataManager : MonoBehaviour
             }
 
             Debug.Log($"<color=cyan>[로드 성공]</color> {currentStageIndex + 1}일차 | 소지금: {currentMoney}");
-            Debug.Log($"저장 파일 위치: {savePath}");
         }
         catch (System.Exception e)
         {

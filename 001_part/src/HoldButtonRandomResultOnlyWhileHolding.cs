@@ -2,6 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
+/// <summary>
+/// While held, shows exactly one randomly chosen result image and the effect image; release or
+/// leaving hides them all.
+/// </summary>
 public class HoldButtonRandomResultOnlyWhileHolding : MonoBehaviour,
     IPointerDownHandler,
     IPointerUpHandler,
@@ -65,6 +69,7 @@ public class HoldButtonRandomResultOnlyWhileHolding : MonoBehaviour,
             effectImage.transform.SetAsLastSibling();
         }
 
+        // 홀드 시작: 랜덤 선택
         ShowRandomResult();
     }
 
@@ -75,6 +80,7 @@ public class HoldButtonRandomResultOnlyWhileHolding : MonoBehaviour,
 
     public void OnPointerExit(PointerEventData eventData)
     {
+        // 손가락이 버튼 밖에서 떼지면 Up이 안 들어올 수 있어서 안전장치
         HideAll();
     }
 
@@ -86,6 +92,7 @@ public class HoldButtonRandomResultOnlyWhileHolding : MonoBehaviour,
         if (resultImages == null || resultImages.Length == 0)
             return;
 
+        // A new pick is made on every press, so consecutive holds can show the same result.
         // Integer Range excludes the upper bound, so with three images the index is 0, 1 or 2.
         currentIndex = Random.Range(0, resultImages.Length);
 

@@ -30,7 +30,7 @@ public class HumanEndingDirector : MonoBehaviour
     [SerializeField] private AudioClip stampClip;
 
     [Header("Typing")]
-    [SerializeField] private float charInterval = 0.04f;
+    [SerializeField] private float charInterval = 0.04f;   // 글자 간격
     [SerializeField] private float textEndDelay = 3f;
 
     [Header("Timing")]

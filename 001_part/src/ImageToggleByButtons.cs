@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Shows or hides one target object from button events; an unset target is ignored.
+/// </summary>
 public class ImageToggleByButtons : MonoBehaviour
 {
     [Header("Target Image")]

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
+/// Keeps a list of owned item IDs and applies an item's effects when its slot is used.
 /// Persistent slot list of item IDs. A slot's position in the list is the slotIndex passed to
 /// UseItem.
 /// </summary>
@@ -10,7 +11,7 @@ public class ItemManager : MonoBehaviour
     public static ItemManager Instance { get; private set; }
 
     // [핵심] 아이템이 저장되는 리스트
-    public List<int> inventoryList = new List<int>();
+    public List<int> inventoryList = new List<int>(); // 가지고 있는 아이템 ID 저장
 
     private void Awake()
     {
@@ -28,8 +29,11 @@ public class ItemManager : MonoBehaviour
     public void AddItem(int id)
     {
         inventoryList.Add(id);
+        Debug.Log($"[인벤토리] 아이템(ID:{id}) 획득!");
+        Object.FindObjectOfType<ItemSlotUI>()?.UpdateItemSlots();
     }
 
+    // [슬롯 클릭 시 호출됨]
     /// <summary>
     /// slotIndex must point at this item's entry. The entry is removed only when the item's effect
     /// returns true.

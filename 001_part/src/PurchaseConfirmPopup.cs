@@ -42,7 +42,7 @@ public class PurchaseConfirmPopup : MonoBehaviour
 
         if (icon != null) icon.sprite = item.itemImage;
         if (nameText != null) nameText.text = item.itemName;
-        if (priceText != null) priceText.text = item.price.ToString();
+        if (priceText != null) priceText.text = $"{item.price} Gil";
 
         // 잔액 체크
         if (EconomyManager.Instance != null && EconomyManager.Instance.currentMoney < item.price)
@@ -83,7 +83,8 @@ public class PurchaseConfirmPopup : MonoBehaviour
         if (EconomyManager.Instance.currentMoney >= currentItem.price)
         {
             // 1. 돈 차감
-            EconomyManager.Instance.SubtractMoney(currentItem.price);
+            // (ShopManager가 아이템 ID도 ItemManager에 추가)
+            ShopManager.Instance.TryPurchase(currentItem);
 
             // 2. 아이템을 GlobalDataManager(전역 창고)에 추가!
             // (Stage1에서 구매했어도 Stage3로 넘어가면 이 창고를 참조함)

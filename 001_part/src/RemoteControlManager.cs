@@ -37,20 +37,34 @@ public class RemoteControlManager : MonoBehaviour
     // 1. 버튼 클릭 이벤트 (Button OnClick에 연결)
     // ================================================================
 
+    // Serial Number 버튼 클릭 시 (장비 상단)
     public void OnClickSerialNumber()
     {
         // Every handler returns without touching the screen when no entrant is loaded.
+        if (!EntrantManager.Instance) return;
         IdentificationData data = EntrantManager.Instance.GetCurrentData();
         if (data == null) return;
 
         // 코루틴이나 상태 UI 관련 로직 없이, 텍스트만 갱신하고 끝냅니다.
         monitorDisplayText.text = "SERIAL ID:\n" + data.Actual_ID;
+
+        if (SoundManager.I != null) SoundManager.I.Play("remote_select");
     }
 
+    // 온도 체크
     public void OnClickTemperature()
     {
+        if (!EntrantManager.Instance)
+        {
+            Debug.LogWarning("[RemoteControl] EntrantManager.Instance is NULL!");
+            return;
+        }
         IdentificationData data = EntrantManager.Instance.GetCurrentData();
-        if (data == null) return;
+        if (data == null)
+        {
+            Debug.LogWarning("[RemoteControl] GetCurrentData() is NULL!");
+            return;
+        }
 
         // Clears the other layers so only one status layer is lit at a time.
         ResetAllStatusUI(); // 이전 UI 초기화
@@ -84,10 +98,14 @@ public class RemoteControlManager : MonoBehaviour
         {
             temperYellowObj.SetActive(true);
         }
+
+        if (SoundManager.I != null) SoundManager.I.Play("remote_select");
     }
 
+    // 사운드 체크
     public void OnClickSoundCheck()
     {
+        if (!EntrantManager.Instance) return;
         IdentificationData data = EntrantManager.Instance.GetCurrentData();
         if (data == null) return;
 
@@ -112,11 +130,16 @@ public class RemoteControlManager : MonoBehaviour
                 if (soundHeartObj) soundHeartObj.SetActive(true);
                 break;
         }
+
+        if (SoundManager.I != null) SoundManager.I.Play("remote_select");
     }
 
+    // 캡차(영상)
     public void OnClickCaptcha()
     {
         if (isCaptchaProcessing) return; // 중복 클릭 방지
+
+        if (!EntrantManager.Instance) return;
 
         IdentificationData data = EntrantManager.Instance.GetCurrentData();
         if (data == null) return;
@@ -131,6 +154,7 @@ public class RemoteControlManager : MonoBehaviour
         ResetAllStatusUI();
 
         monitorDisplayText.text = "ANALYZING...";
+        if (SoundManager.I != null) SoundManager.I.Play("remote_select");
 
         // Captcha 배열 크기에 맞춰 시간을 분할하여 타이머 동작
         float totalWaitTime = d.CaptchaTime > 0 ? d.CaptchaTime : 5f;
@@ -165,6 +189,12 @@ public class RemoteControlManager : MonoBehaviour
         {
             monitorDisplayText.text = "CAPTCHA:\n<color=red>DENIED</color>";
             if (captchaFailedObj) captchaFailedObj.SetActive(true);
+        }
+
+        if (SoundManager.I != null)
+        {
+            if (d.Actual_Captcha == CaptchaResult.Pass) SoundManager.I.Play("captcha_success");
+            else SoundManager.I.Play("captcha_fail");
         }
 
         yield return new WaitForSeconds(1f); // 판정 결과 1초간 노출 후 복귀
@@ -211,6 +241,7 @@ public class RemoteControlManager : MonoBehaviour
         }
     }
 
+    // 리모컨 패널 닫기
     public void OnExitRemoteMenu()
     {
         // Stopping the coroutine skips its own flag reset, so the flag is cleared here. Otherwise

@@ -28,6 +28,7 @@ public class RobotSpriteRandom : MonoBehaviour
 
     private void Start()
     {
+        // 로봇 생성 직후 호출
         // Sprites are picked once here. Call Randomize again to reroll.
         Randomize();
     }

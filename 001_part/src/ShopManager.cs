@@ -8,10 +8,19 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public static ShopManager Instance { get; private set; }
     public List<ShopItemData> loadedItems = new List<ShopItemData>();
+    public List<ShopSlot> slots = new List<ShopSlot>();
+    public PurchaseConfirmPopup purchasePopup;
     void Awake()
     {
         if (Instance == null) { Instance = this; }
         else { Destroy(gameObject); }
+    }
+
+    // 슬롯마다 상품 하나와 구매 팝업 넘겨주기
+    void Start()
+    {
+        for (int i = 0; i < slots.Count && i < loadedItems.Count; i++)
+            slots[i].SetItem(loadedItems[i], purchasePopup);
     }
 
     /// <summary>
@@ -19,6 +28,10 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     public void TryPurchase(ShopItemData item)
     {
+        if(item==null)
+        {
+            return;
+        }
         // 자원 체크 (EconomyManager 등과 연동)
         if (EconomyManager.Instance.currentMoney >= item.price)
         {

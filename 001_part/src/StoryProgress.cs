@@ -15,6 +15,7 @@ public static class StoryProgress
 
     public static void MarkStorySeen()
     {
+        // SetInt alone is not flushed to disk until PlayerPrefs saves.
         PlayerPrefs.SetInt(KEY_HAS_SEEN_STORY, 1);
         PlayerPrefs.Save();
     }

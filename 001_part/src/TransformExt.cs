@@ -7,6 +7,8 @@ public static class TransformExt
     /// </summary>
     public static string GetHierarchyPath(this Transform t)
     {
+        // Unity's overloaded bool check also treats destroyed transforms as null.
+        if (!t) return "(null)";
         string path = t.name;
         while (t.parent != null)
         {

@@ -73,7 +73,7 @@ public class TutorialManager : MonoBehaviour
             // returns null.
             return tutorialEntrants[currentTutorialIndex++];
         }
-        return null;
+        return null; // 튜토리얼 종료
     }
 
     public bool IsTutorialFinished()

@@ -2,6 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 
+/// <summary>
+/// Darkens an image for a moment, then restores the colour captured in Awake.
+/// </summary>
 public class UI_ImageDarkFlash : MonoBehaviour
 {
     [Header("Target Image")]

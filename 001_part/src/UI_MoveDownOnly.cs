@@ -23,9 +23,12 @@ public class UI_MoveDownOnly : MonoBehaviour
 
     public void MoveDown()
     {
-        // Offset from the start position: y 100 with moveDown 200 gives -100.
-        targetImage.anchoredPosition =
-            new Vector2(startPos.x, startPos.y - moveDown);
+        if (targetImage != null)
+        {
+            // Offset from the start position: y 100 with moveDown 200 gives -100.
+            targetImage.anchoredPosition =
+                new Vector2(startPos.x, startPos.y - moveDown);
+        }
 
         moved = true;
     }

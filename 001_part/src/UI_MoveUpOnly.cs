@@ -7,7 +7,7 @@ public class UI_MoveUpOnly : MonoBehaviour
     public RectTransform targetImage;   // 이미지 = 나 자신
 
     [Header("Move Amount")]
-    public float moveUp = 200f;
+    public float moveUp = 200f;          // 단순히 위로 몇 픽셀 이동
 
     Vector2 startPos;
     bool moved;
@@ -20,11 +20,22 @@ public class UI_MoveUpOnly : MonoBehaviour
         startPos = targetImage.anchoredPosition;
     }
 
+    /// <summary>
+    /// 버튼 클릭 시 이미지만 위로 이동시키는 함수
+    /// </summary>
     public void MoveUp()
     {
+        if (targetImage == null)
+        {
+            Debug.LogWarning("targetImage가 비어 있습니다! Inspector에서 연결하세요.");
+            return;
+        }
+
         targetImage.anchoredPosition =
             new Vector2(startPos.x, startPos.y + moveUp);
 
         moved = true;
+
+        Debug.Log($"{targetImage.name}가 {moveUp}만큼 위로 이동했습니다.");
     }
 }

@@ -32,7 +32,7 @@ public class UI_RemoteSelectMover : MonoBehaviour
     public Option[] options;
 
     [Header("Optional: Remote Open Button")]
-    public Button openRemoteButton;
+    public Button openRemoteButton;          // 리모컨 여는 버튼(원하면 연결)
 
     Vector2 remoteStartPos;
     bool remoteIsDown;
@@ -173,5 +173,6 @@ public class UI_RemoteSelectMover : MonoBehaviour
         currentIndex = -1;
     }
 
+    // 리모컨 열 때 메인 이미지 원복할지
     public bool resetImageWhenOpenRemote = true;
 }

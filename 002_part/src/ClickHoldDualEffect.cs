@@ -3,8 +3,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows two effects while held, but only if the condition object is active in the hierarchy at
-/// press time.
+/// Shows both effects only while the pointer is held on this object and the condition image is
+/// active in the hierarchy.
 /// </summary>
 public class ClickHoldDualEffect : MonoBehaviour,
     IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
@@ -16,23 +16,33 @@ public class ClickHoldDualEffect : MonoBehaviour,
     public GameObject effectA;
     public GameObject effectB;
 
+    bool isClicking;
+
+    void Start()
+    {
+        HideAll();
+    }
+
     public void OnPointerDown(PointerEventData eventData)
     {
+        // A missing or hidden condition image makes the press a no-op, so no effect turns on and
+        // isClicking stays false.
         if (IsConditionOn())
         {
+            isClicking = true;
             ShowAll();
         }
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        HideAll();
+        StopEffects();
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
         // 마우스/손가락이 버튼 밖으로 나가면 꺼지게 (안전장치)
-        HideAll();
+        StopEffects();
     }
 
     bool IsConditionOn()
@@ -41,6 +51,16 @@ public class ClickHoldDualEffect : MonoBehaviour,
         // effects.
         return conditionImage != null && conditionImage.activeInHierarchy;
         // Canvas가 꺼져있으면 activeInHierarchy가 false라서 자동으로 안 켜짐
+    }
+
+    void StopEffects()
+    {
+        // Up and exit both arrive after one press; the flag makes the second call do nothing.
+        if (!isClicking) return;
+
+        isClicking = false;
+
+        HideAll();
     }
 
     void ShowAll()

@@ -19,17 +19,23 @@ public class IdentificationData
     public CaptchaResult Actual_Captcha; // 캡차 통과/실패 여부
     public float CaptchaTime;
 
+    // 시각적인 극도의 일치 판단을 위해 문서와 실제 인덱스를 분리
     public int Actual_HeadIndex;   // 실제 눈앞에 서 있는 유입자의 머리
     public int Document_HeadIndex; // 서류(장부)에 기재된 머리 모양
     public int Actual_BodyIndex;   // 실제 눈앞에 서 있는 유입자의 몸
     public int Document_BodyIndex; // 서류(장부)에 기재된 몸 모양
 
     public bool IsHumanMask;       // 진짜 인간인가?
-    public bool HasContradiction;  // 서류 시각 정보와 실제 외형이 다른가? (불일치)
+    /// <summary>
+    /// Set independently of the visual check. The tutorial uses it for a serial mismatch.
+    /// </summary>
+    public bool HasContradiction;  // 서류 정보와 실제 정보가 다른가? (불일치)
     public bool IsDefective;       // 로봇 내부 결함으로 인해 정상 인간도 캡차가 실패하는 경우?
     public bool HasStain;
 
     /// <summary>
+    /// Computed on each read and not serialized. It is true when either printed index differs from
+    /// the actual one.
     /// True when either the head or the body index differs from the document, independent of
     /// HasContradiction.
     /// </summary>

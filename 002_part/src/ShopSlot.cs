@@ -12,6 +12,9 @@ public class ShopSlot : MonoBehaviour
     private PurchaseConfirmPopup purchasePopup;
 
     /* data와 popup을 슬롯 생성 시 넘겨주는 함수 */
+    /// <summary>
+    /// data must not be null; its fields are read right away.
+    /// </summary>
     public void SetItem(ShopItemData data, PurchaseConfirmPopup purchasePopup) //data = 아이템 데이터, purchasePopup = 구매 확인 팝업.
     {
         // Stores data and popup so OnClickSlot can use them later; data is dereferenced below
@@ -27,12 +30,16 @@ public class ShopSlot : MonoBehaviour
     }
 
     /* 슬롯을 클릭했을 때 */
+    // 슬롯을 누르면 팝업 띄우기
     public void OnClickSlot()
     {
-        // Clicking before SetItem has run does nothing, because both fields start null.
+        Debug.Log("슬롯 클릭됨!", this);
+        Debug.Log($"itemNull={data == null}, popupNull={purchasePopup == null}", this);
+
+        // Clicking before SetItem does nothing besides logging.
         if (purchasePopup != null && data != null) //purchasePopup이 null이 아니고, data가 null이 아닐 때.
         {
-            // No callback is passed, so only the purchase and hide run on Yes.
+            // No callback is passed; the popup's own Yes handler performs the purchase.
             purchasePopup.Show(data); //purchasePopup의 Show 함수에 data 넘김(아이템 데이터).
         }
     }

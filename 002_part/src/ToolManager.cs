@@ -8,8 +8,6 @@ using TMPro; // 텍스트 프로 사용
 /// </summary>
 public class ToolManager : MonoBehaviour
 {
-    public static ToolManager Instance;
-
     [Header("UI 연결")]
     public Button sprayButton; // 스프레이 버튼
     public TMP_Text sprayCountText; // 남은 횟수 텍스트 (예: 0 / 3)
@@ -24,9 +22,9 @@ public class ToolManager : MonoBehaviour
     {
         Debug.Log("스프레이 시도!");
 
-        // Spraying is refused outside WaitingForDecision, matching the window where
+        // Spraying is refused outside Waiting, matching the window where
         // ConfirmDecision accepts input.
-        if (EntrantManager.Instance == null || EntrantManager.Instance.currentState != EntrantState.WaitingForDecision)
+        if (EntrantManager.Instance == null || EntrantManager.Instance.currentState != EntrantState.Waiting)
         {
             Debug.LogError("심사 대기 중일 때만 스프레이를 사용할 수 있습니다");
             return;
@@ -38,7 +36,7 @@ public class ToolManager : MonoBehaviour
         {
             if (EconomyManager.Instance != null)
             {
-                // Cleaning pays 500, the same amount a stained decision deducts; the spray count
+                // Cleaning pays a 500 bonus; the spray count
                 // itself is not consumed here.
                 EconomyManager.Instance.AddMoney(500);
                 Debug.Log("보넌스 500원");
@@ -73,7 +71,7 @@ public class ToolManager : MonoBehaviour
         {
             int count;
             // A missing key leaves count at 0, so the label reads zero for items never bought.
-            GlobalDataManager.Instance.inventory.TryGetValue(ShopItemType.CleaningItem, out count);
+            GlobalDataManager.Instance.inventory.TryGetValue(ShopItemType.Item_WashSpray, out count);
             sprayCountText.text = "Items : " + count;
         }
     }
