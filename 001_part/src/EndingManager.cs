@@ -43,7 +43,7 @@ public class EndingManager : MonoBehaviour
         // exceeds the balance ends the game.
         if (EconomyManager.Instance != null && EconomyManager.Instance.CurrentMoney <= 0)
             StartCoroutine(BankruptcySequence()); // 코루틴으로 분리
-        else if (stage != null && stage.isDayEnded)
+        else if (StageManager.Instance != null && StageManager.Instance.isDayEnded)
             CheckEnding();
     }
 
@@ -52,6 +52,10 @@ public class EndingManager : MonoBehaviour
     /// </summary>
     void CheckEnding()
     {
+        // 다음 날 씬이 다시 로드되면 그 씬의 매니저를 쓴다
+        if (stage == null) stage = StageManager.Instance;
+        if (entrant == null) entrant = EntrantManager.Instance;
+
         // 1️⃣ 파산 체크
         if (economy.CurrentMoney <= 0)
         {
