@@ -7,7 +7,8 @@ public class UI_MoveUpOnly : MonoBehaviour
     public RectTransform targetImage;   // 이미지 = 나 자신
 
     [Header("Move Amount")]
-    public float moveUp = 200f;          // 단순히 위로 몇 픽셀 이동
+    // 단순히 위로 몇 픽셀 이동
+    public float moveUp = 200f;
 
     Vector2 startPos;
     bool moved;

@@ -32,7 +32,8 @@ public class UI_RemoteSelectMover : MonoBehaviour
     public Option[] options;
 
     [Header("Optional: Remote Open Button")]
-    public Button openRemoteButton;          // 리모컨 여는 버튼(원하면 연결)
+    // 리모컨 여는 버튼(원하면 연결)
+    public Button openRemoteButton;
 
     Vector2 remoteStartPos;
     bool remoteIsDown;
