@@ -4,6 +4,8 @@ using System.Collections;
 /// <summary>
 /// Handles one entrant at a time: spawn, approach, wait for a decision, exit, then spawn the next
 /// until the day ends.
+/// Creates each entrant, shows its visuals and judges the player's decision against the
+/// generated truth.
 /// </summary>
 public class EntrantManager : MonoBehaviour
 {

@@ -70,6 +70,7 @@ public class GlobalDataManager : MonoBehaviour
         if (type == ShopItemType.None) return;
 
         // Dictionary에 해당 타입이 없으면 0으로 초기화 후 더하기
+        // A missing key starts at zero so adding never throws.
         if (!inventory.ContainsKey(type))
         {
             inventory[type] = 0;

@@ -5,6 +5,8 @@ using TMPro;
 /// <summary>
 /// Each console button shows one check of the current entrant. Only the captcha check runs over
 /// time, and it closes the panel when it ends.
+/// Drives the remote panel readouts for the entrant currently at the desk, read from EntrantManager
+/// on each button press.
 /// </summary>
 public class RemoteControlManager : MonoBehaviour
 {

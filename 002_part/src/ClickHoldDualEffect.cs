@@ -65,13 +65,13 @@ public class ClickHoldDualEffect : MonoBehaviour,
 
     void ShowAll()
     {
-        if (effectA != null) effectA.SetActive(true);
-        if (effectB != null) effectB.SetActive(true);
+        if (effectA) effectA.SetActive(true);
+        if (effectB) effectB.SetActive(true);
     }
 
     void HideAll()
     {
-        if (effectA != null) effectA.SetActive(false);
-        if (effectB != null) effectB.SetActive(false);
+        if (effectA) effectA.SetActive(false);
+        if (effectB) effectB.SetActive(false);
     }
 }
