@@ -45,7 +45,7 @@ public static class Program
             case "hold": Driver.HoldKey(Enum.Parse<KeyCode>(a[1]), F(2)); break;
             case "mouse": Driver.PressMouse(); break;
             case "wait": Driver.Run(F(1)); break;
-            case "call": return Call(Path(a[1]), a[2], a[3], a.Length > 4 ? string.Join(" ", a.Skip(4)) : null);
+            case "call": return Call(Path(a[1]), a[2], a[3], a.Skip(4).ToArray());
             case "scene": Driver.LoadScene(a[1]); break;
             case "seed": UnityEngine.Random.InitState(int.Parse(a[1])); break;
             case "show": return Show(a.Length > 1 ? a[1] : null);
@@ -57,14 +57,16 @@ public static class Program
     static GameObject Path(string path) => Driver.Find(path) ?? throw new ArgumentException($"no object at {path}");
 
     /// <summary>What an inspector-wired event or a context menu item does: the named method of the named component.</summary>
-    static string Call(GameObject go, string component, string method, string arg)
+    static string Call(GameObject go, string component, string method, string[] args)
     {
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == component)
             ?? throw new ArgumentException($"no {component} on {go.name}");
         var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-        object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-        return m.Invoke(c, args) is object r ? r + "\n" : "";
+            .First(x => x.Name == method && x.GetParameters().Length == args.Length);
+        var ps = m.GetParameters();
+        object[] values = args.Select((v, i) => ps[i].ParameterType.IsEnum ? Enum.Parse(ps[i].ParameterType, v)
+            : Convert.ChangeType(v, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        return m.Invoke(c, values) is object r ? r + "\n" : "";
     }
 
     /// <summary>The active objects under path (or every root) with their texts, sprites, colours, positions and playing clips.</summary>
@@ -82,8 +84,10 @@ public static class Program
                 if (c is TMP_Text tm) parts.Add($"text=\"{tm.text}\" color={tm.color}");
                 else if (c is Text tx) parts.Add($"text=\"{tx.text}\" color={tx.color}");
                 else if (c is Image im && im.enabled) parts.Add($"image={im.sprite?.name} color={im.color}");
-                else if (c is SpriteRenderer sr) parts.Add($"sprite={sr.sprite?.name}");
-                else if (c is AudioSource au && au.isPlaying) parts.Add($"playing={au.clip?.name}");
+                else if (c is ScrollRect sc) parts.Add($"scroll={sc.verticalNormalizedPosition:F2}");
+                else if (c is CanvasGroup cg) parts.Add($"alpha={cg.alpha:F2}");
+                else if (c is SpriteRenderer sr && sr.enabled) parts.Add($"sprite={sr.sprite?.name}");
+                else if (c is AudioSource au) parts.Add($"volume={au.volume:F2}" + (au.isPlaying ? $" playing={au.clip?.name}" : ""));
             }
             sb.AppendLine(string.Join("  ", parts));
             foreach (Transform child in t) Walk(child);
