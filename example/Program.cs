@@ -36,11 +36,12 @@ public static class Program
         float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
         switch (a[0])
         {
-            case "click": Driver.Click(Path(a[1])); break;
-            case "down": Driver.PointerDown(Path(a[1])); break;
-            case "up": Driver.PointerUp(Path(a[1])); break;
-            case "enter": Driver.PointerEnter(Path(a[1])); break;
-            case "exit": Driver.PointerExit(Path(a[1])); break;
+            // A pointer event, then one frame, so that a scene load it asks for completes.
+            case "click": Driver.Click(Path(a[1])); Driver.Frame(); break;
+            case "down": Driver.PointerDown(Path(a[1])); Driver.Frame(); break;
+            case "up": Driver.PointerUp(Path(a[1])); Driver.Frame(); break;
+            case "enter": Driver.PointerEnter(Path(a[1])); Driver.Frame(); break;
+            case "exit": Driver.PointerExit(Path(a[1])); Driver.Frame(); break;
             case "key": Driver.PressKey(Enum.Parse<KeyCode>(a[1])); break;
             case "hold": Driver.HoldKey(Enum.Parse<KeyCode>(a[1]), F(2)); break;
             case "mouse": Driver.PressMouse(); break;
