@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps its own money counter and forwards each change to GlobalDataManager, which saves it.
+/// Keeps the live money total and mirrors every change into GlobalDataManager.Data.
 /// </summary>
 public class EconomyManager : MonoBehaviour
 {

@@ -3,6 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Stored in PlayerPrefs as 1 or 0. A missing key reads as unseen, and Save flushes to disk at
 /// once.
+/// Stores whether the story has been seen as a PlayerPrefs flag of 1 or 0; a missing key counts as
+/// not seen.
 /// </summary>
 public static class StoryProgress
 {
