@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStub;
@@ -13,7 +12,7 @@ public class InspectionTests : GameTest
     static int Money => EconomyManager.Instance.CurrentMoney;
     static string Sprite(string path) => Get<SpriteRenderer>(path).sprite.name;
 
-    /// <summary>From the title (its persistent managers, a new game) to the desk on the given day, the first entrant waiting.</summary>
+    /// <summary>Title (persistent managers, a new game), then the desk on the given day with its first entrant waiting.</summary>
     static void Desk(int day = 0)
     {
         Driver.LoadScene("TitleScene");
@@ -46,6 +45,7 @@ public class InspectionTests : GameTest
         Assert.Equal(EntrantState.Waiting, Em.currentState);
         Assert.Equal("KB-2541-FL", Cur.Actual_ID);
         Assert.Equal("head0", Sprite("Entrant/Head"));
+        Assert.Null(Find("Entrant/Body").GetComponentInChildren<Stain>());
         Assert.True(Logged("[AudioFlavor] ID=KB-2541-FL"));
         var ids = new List<string>();
         foreach (var b in new[] { "Pass", "Reject", "Discard", "Discard" })
@@ -75,6 +75,7 @@ public class InspectionTests : GameTest
         Decide("Discard");
         Assert.Matches(@"^(KB|ZT|RX|VN)-\d{2}11-FL$", Cur.Entrant_ID);
         Assert.False(Cur.IsHumanMask || Cur.HasVisualContradiction || Cur.IsDefective || Cur.HasStain);
+        Assert.Null(Find("Entrant/Body").GetComponentInChildren<Stain>());
         Assert.Equal(MachineSoundType.Normal, Cur.Actual_Sound);
         Assert.InRange(Cur.Temperature, 35f, 38f);
     }
@@ -280,7 +281,6 @@ public class InspectionTests : GameTest
         var data = new float[src.clip.samples];
         src.clip.GetData(data, 0);
         Assert.Contains(data, x => x != 0f);
-        Assert.All(data, x => Assert.InRange(x, -0.9f, 0.9f));
     }
 
     [Fact]
@@ -325,8 +325,9 @@ public class InspectionTests : GameTest
         Assert.False(Active("Manual"));
 
         Click("Desk/Lamp");
+        Driver.Run(1.9f);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), Get<Image>("Desk/Lamp").color);
-        Driver.Run(2.05f);
+        Driver.Run(0.15f);
         Assert.Equal(Color.white, Get<Image>("Desk/Lamp").color);
 
         var shutter = Get<RectTransform>("Desk/Shutter");

@@ -75,6 +75,9 @@ public class EntrantManager : MonoBehaviour
 
     private IEnumerator SpawnSequence()
     {
+        // The judged entrant's stains go with it.
+        ClearStains();
+
         // Tutorial data takes priority until the tutorial is finished. If neither manager exists,
         // the previous currentData is shown again.
         if (TutorialManager.Instance != null && !TutorialManager.Instance.IsTutorialFinished())
