@@ -95,11 +95,11 @@ public static partial class Scenes
         var money = Label("Money", desk, "Gil");
         Add<MoneyUIColorOnBankruptcy>(money.gameObject, "tmpText", money);
 
-        // The entrant's look by index, as on its photo.
+        // The entrant's look by index, as on its photo, handed on by RobotSpriteRandom.
         var photo = Btn("Photo", desk);
-        var look = Add<EntrantVisual>(photo.gameObject, "headRenderer", Go("Head", photo.gameObject).AddComponent<SpriteRenderer>(),
+        Add<EntrantVisual>(photo.gameObject, "headRenderer", Go("Head", photo.gameObject).AddComponent<SpriteRenderer>(),
             "bodyRenderer", Go("Body", photo.gameObject).AddComponent<SpriteRenderer>(), "headLibrary", heads, "bodyLibrary", bodies);
-        photo.onClick.AddListener(() => look.ApplyVisual(em.currentData));
+        photo.onClick.AddListener(Add<RobotSpriteRandom>(photo.gameObject).Randomize);
 
         var lamp = Btn("Lamp", desk);
         lamp.onClick.AddListener(Add<UI_ImageDarkFlash>(lamp.gameObject).PlayDarkFlash);

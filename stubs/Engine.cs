@@ -302,10 +302,8 @@ namespace UnityEngine
             dt = udt * Time.timeScale;
             now += dt;
             unow += 1.0 / 60.0;
-            var all = comps.ToArray();
-            foreach (var c in all)
-                if (c is MonoBehaviour && c.live && !c.started && !c.destroyed) { c.started = true; Send(c, "Start"); }
-            foreach (var c in all)
+            Starts();
+            foreach (var c in comps.ToArray())
                 if (c.live && c.started && !c.destroyed) Send(c, "Update");
             foreach (var r in routines.ToArray())
                 if (!r.done && r.Ready) r.Step();
@@ -314,6 +312,13 @@ namespace UnityEngine
             if (pendingScene != null) Load();
             keysDown.Clear();
             mouseDown = false;
+        }
+
+        /// <summary>Start for each live behaviour not yet started: first in a frame, and before input that comes between frames.</summary>
+        internal static void Starts()
+        {
+            foreach (var c in comps.ToArray())
+                if (c is MonoBehaviour && c.live && !c.started && !c.destroyed) { c.started = true; Send(c, "Start"); }
         }
 
         /// <summary>Every object goes, kept ones too, with OnDisable and OnDestroy so that static events lose their handlers.</summary>

@@ -123,6 +123,7 @@ public class CreditsAutoManualScroll : MonoBehaviour
         float offsetY = bottomOutsideY - b.max.y;
 
         content.localPosition += new Vector3(0f, offsetY, 0f);
+        reachedEnd = false;
     }
 
     private void CheckEndAndClamp()

@@ -28,9 +28,8 @@ public class EndingManager : MonoBehaviour
 
     void Awake()
     {
-        // endingTriggered is only ever set to true in this class, so once an ending fires this
-        // persistent object starts no other.
-        if (Instance != null) { Destroy(gameObject); return; }
+        // The next game's inspection scene brings a copy: it clears endingTriggered, so an ending can fire again.
+        if (Instance != null) { Instance.endingTriggered = false; Destroy(gameObject); return; }
         Instance = this;
         DontDestroyOnLoad(gameObject);
     }

@@ -81,6 +81,21 @@ public class GlobalDataManager : MonoBehaviour
         SaveGame();
     }
 
+    // [핵심] 아이템 사용
+    public bool UseItem(ShopItemType type)
+    {
+        // Returns false without saving when the type is missing or already at zero, so this never
+        // takes a count below zero.
+        if (inventory.ContainsKey(type) && inventory[type] > 0)
+        {
+            inventory[type]--;
+            Debug.Log($"[아이템 사용] {type} 남은 개수: {inventory[type]}");
+            SaveGame();
+            return true;
+        }
+        return false;
+    }
+
     // -------- Day Control ----------
     // 일차 종료
     public void CompleteDay()
@@ -102,6 +117,9 @@ public class GlobalDataManager : MonoBehaviour
         // 인벤토리 초기화 및 0으로 채우기
         inventory.Clear();
         InitializeInventory();
+        if (ItemManager.Instance != null) ItemManager.Instance.inventoryList.Clear();
+        if (EconomyManager.Instance != null)
+            EconomyManager.Instance.currentMoney = Data.currentMoney;
 
         SaveGame();
         Debug.Log("새 게임 데이터 생성 완료");
@@ -169,6 +187,8 @@ public class GlobalDataManager : MonoBehaviour
             }
 
             Debug.Log($"<color=cyan>[로드 성공]</color> {currentStageIndex + 1}일차 | 소지금: {currentMoney}");
+            if (EconomyManager.Instance != null)
+                EconomyManager.Instance.currentMoney = Data.currentMoney;
         }
         catch (System.Exception e)
         {

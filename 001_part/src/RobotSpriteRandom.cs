@@ -50,13 +50,32 @@ public class RobotSpriteRandom : MonoBehaviour
         {
             headRenderer.sprite = headSprites[Random.Range(0, headSprites.Length)];
         }
+
+        // Hands the current entrant, once EntrantManager holds one, to the EntrantVisual in its children.
+        if (!EntrantManager.Instance || EntrantManager.Instance.GetCurrentData() == null) return;
+        var data = EntrantManager.Instance.GetCurrentData();
+
+        EntrantVisual v = GetComponentInChildren<EntrantVisual>(true);
+        if (v != null) v.ApplyVisual(data);
     }
 
     // 얼룩 켜고 끄기
     public void SetDust(bool active)
     {
-        // dustRenderer has no child lookup. Left unassigned, SetDust does nothing.
         if (dustRenderer != null)
+        {
             dustRenderer.enabled = active;
+            return;
+        }
+
+        // Dust may sit directly under this object or under Sprite_Body; both places are tried.
+        Transform dust = transform.Find("Sprite_Dust");
+        if (dust == null)
+        {
+            Transform b = transform.Find("Sprite_Body");
+            if (b != null) dust = b.Find("Sprite_Dust");
+        }
+
+        if (dust != null) dust.gameObject.SetActive(active);
     }
 }

@@ -132,6 +132,7 @@ public class StoryRollingScroll : MonoBehaviour
 
         resetRoutine = StartCoroutine(ResetToBottomRoutine());
     }
+    public bool IsReachedEnd() => reachedEnd;
     private void ResetToBottomOutside()
     {
         // Bounds are in viewport space. These calculations assume the viewport pivot sits at its

@@ -8,6 +8,8 @@ using TMPro; // 텍스트 프로 사용
 /// </summary>
 public class ToolManager : MonoBehaviour
 {
+    public static ToolManager Instance;
+
     [Header("UI 연결")]
     public Button sprayButton; // 스프레이 버튼
     public TMP_Text sprayCountText; // 남은 횟수 텍스트 (예: 0 / 3)
