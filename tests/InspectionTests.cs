@@ -248,6 +248,20 @@ public class InspectionTests : GameTest
         Assert.Equal("InspectionScene", Driver.CurrentScene);
         Driver.Run(0.35f);
         Assert.Equal("Ending_Bankruptcy", Driver.CurrentScene);
+
+        // A new game in the same run: money, bag and endings start afresh.
+        ItemManager.Instance.AddItem(1001);
+        Driver.LoadScene("Title");
+        Click("Title/First/NewGame");
+        Assert.Empty(ItemManager.Instance.inventoryList);
+        Driver.LoadScene("InspectionScene");
+        Driver.Run(1.6f);
+        Click("Desk/Pass");
+        Assert.Equal(1100, Money);
+        Assert.Equal(1100, GameSaveSystem.Load().currentMoney);
+        EconomyManager.Instance.SubtractMoney(2000);
+        Driver.Run(0.35f);
+        Assert.Equal("Ending_Bankruptcy", Driver.CurrentScene);
     }
 
     [Fact]
@@ -352,6 +366,12 @@ public class InspectionTests : GameTest
         Click("Desk/Photo");
         Assert.Equal("head3", Sprite("Desk/Photo/Head"));
         Assert.Equal("body1", Sprite("Desk/Photo/Body"));
+
+        Desk(1);    // a generated entrant
+        Get<SpriteRenderer>("Desk/Photo/Head").sprite = Get<SpriteRenderer>("Desk/Photo/Body").sprite = null;
+        Click("Desk/Photo");
+        Assert.Equal(Sprite("Entrant/Head"), Sprite("Desk/Photo/Head"));
+        Assert.Equal(Sprite("Entrant/Body"), Sprite("Desk/Photo/Body"));
     }
 
     [Fact]

@@ -68,6 +68,10 @@ public class TitleTests : GameTest
         Data.AddItem(ShopItemType.Item_WashSpray, 3);
         Click("Title/First/NewGame");
         Assert.Equal("Off_GamePlay", Driver.CurrentScene);
+        Click("World/Siren");    // at once: the new scene has started, so the story is up and the siren off
+        Driver.Run(2.5f);
+        Assert.True(Active("Story"));
+        Assert.Equal("Off_GamePlay", Driver.CurrentScene);
         Assert.Equal(1000, Data.currentMoney);
         Assert.All(Data.inventory.Values, n => Assert.Equal(0, n));
         Assert.Equal(1000, GameSaveSystem.Load().currentMoney);
@@ -240,6 +244,11 @@ public class TitleTests : GameTest
         Driver.HoldKey(KeyCode.Space, 5f);
         Assert.Equal(140f, content.localPosition.y, 0.01f);    // its bottom 40 above the viewport's top
         Assert.Equal(0f, Moved(content, () => Driver.Run(1f)));
+        Click("Title/Credit/Back");
+        Click("Title/First/Credit");
+        Driver.Run(0.1f);
+        Assert.Equal(-220f, content.localPosition.y, 3f);    // back at the bottom, scrolling again
+        Assert.Equal(30f, Moved(content, () => Driver.Run(1f)), 0.5f);
 
         Driver.PressKey(KeyCode.Escape);
         Assert.Equal("TitleScene", Driver.CurrentScene);
@@ -391,6 +400,12 @@ public class TitleTests : GameTest
         Assert.True(Part(Find("Prefabs/Entrant").transform, "dust").enabled);
         robot.SetDust(true);
         Assert.True(Part(robot, "dust").enabled);
+        var bare = new GameObject("Bare").AddComponent<RobotSpriteRandom>();    // no dustRenderer: Sprite_Body/Sprite_Dust
+        var dust = new GameObject("Sprite_Dust");
+        dust.transform.SetParent(new GameObject("Sprite_Body").transform);
+        dust.transform.parent.SetParent(bare.transform);
+        bare.SetDust(false);
+        Assert.False(dust.activeSelf);
 
         var head = Part(robot, "head").transform;
         Assert.Equal("Entrant(Clone)/head", head.GetHierarchyPath());
