@@ -220,8 +220,15 @@ public class InspectionTests : GameTest
         Desk(1);
         NextStained();
         int before = Money;
+        Click("Tools/Spray");    // no spray bought: the stain stays, unpaid
+        Assert.Equal(before, Money);
+        Assert.True(Cur.HasStain);
+        Click("Shop/Slot1");
+        Click("Shop/Popup/Yes");
+        before = Money;
         Click("Tools/Spray");
         Assert.Equal(before + 500, Money);
+        Assert.Equal(0, GlobalDataManager.Instance.inventory[ShopItemType.Item_WashSpray]);
         Assert.False(Cur.HasStain);
         Assert.Null(Find("Entrant/Body").GetComponentInChildren<Stain>());
 

@@ -249,6 +249,10 @@ public class TitleTests : GameTest
         Driver.Run(0.1f);
         Assert.Equal(-220f, content.localPosition.y, 3f);    // back at the bottom, scrolling again
         Assert.Equal(30f, Moved(content, () => Driver.Run(1f)), 0.5f);
+        Driver.Set(Get<CreditsAutoManualScroll>("Title/Credit"), "resetOnEnable", false);
+        Click("Title/Credit/Back");
+        Click("Title/First/Credit");
+        Assert.Equal(1f, content.GetComponent<CanvasGroup>().alpha);    // not reset: shown where it was
 
         Driver.PressKey(KeyCode.Escape);
         Assert.Equal("TitleScene", Driver.CurrentScene);

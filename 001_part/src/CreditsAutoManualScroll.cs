@@ -71,8 +71,8 @@ public class CreditsAutoManualScroll : MonoBehaviour
     private void OnEnable()
     {
         reachedEnd = false;
-        if (contentCanvasGroup != null) contentCanvasGroup.alpha = 0f;
         if (!resetOnEnable) return;
+        if (contentCanvasGroup != null) contentCanvasGroup.alpha = 0f;
 
         if (resetRoutine != null) StopCoroutine(resetRoutine);
         resetRoutine = StartCoroutine(ResetToBottomRoutine());

@@ -36,10 +36,13 @@ public class ToolManager : MonoBehaviour
 
         if (data.HasStain)
         {
+            // Each cleaning spends one bought spray; with none left the stain stays and nothing is paid.
+            if (GlobalDataManager.Instance == null || !GlobalDataManager.Instance.UseItem(ShopItemType.Item_WashSpray))
+                return;
+
             if (EconomyManager.Instance != null)
             {
-                // Cleaning pays a 500 bonus; the spray count
-                // itself is not consumed here.
+                // Cleaning pays a 500 bonus.
                 EconomyManager.Instance.AddMoney(500);
                 Debug.Log("보넌스 500원");
             }
@@ -49,6 +52,7 @@ public class ToolManager : MonoBehaviour
             // the stain penalty.
             data.HasStain = false;
             Debug.Log("[청소 완료] 지저분함 초기화.");
+            UpdateUI();
         }
     }
 
