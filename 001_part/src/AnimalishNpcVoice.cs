@@ -141,6 +141,8 @@ public class AnimalishNpcVoice : MonoBehaviour
 
         // Stopped before the swap so lines never overlap on this source.
         _src.Stop();
+        // The previous line's clip was made here too; it is released so clips do not pile up.
+        if (_src.clip != null) Destroy(_src.clip);
         _src.clip = clip;
         _src.Play();
     }

@@ -25,10 +25,13 @@ public class EntrantAudioFlavor : MonoBehaviour
     private void Awake()
     {
         // 자동 탐색
+        // Checked with Unity's == null, which the ?? operator skips, so a missing component is not taken as found.
         if (targetSource == null)
-            targetSource = GetComponent<AudioSource>() ??
-                           GetComponentInParent<AudioSource>() ??
-                           GetComponentInChildren<AudioSource>();
+            targetSource = GetComponent<AudioSource>();
+        if (targetSource == null)
+            targetSource = GetComponentInParent<AudioSource>();
+        if (targetSource == null)
+            targetSource = GetComponentInChildren<AudioSource>();
 
         // The filters are looked up only on this object, not its parent or children.
         if (lowPass == null) lowPass = GetComponent<AudioLowPassFilter>();

@@ -53,6 +53,12 @@ public class HoldButtonRandomResultOnlyWhileHolding : MonoBehaviour,
         }
     }
 
+    void OnDisable()
+    {
+        // Update does not run on an inactive object, so a hold cut short by deactivation ends here.
+        HideAll();
+    }
+
     public void OnPointerDown(PointerEventData eventData)
     {
         if (!gameObject.activeInHierarchy)

@@ -147,7 +147,8 @@ public class LineAnimation : MonoBehaviour
         {
             Vector3 spawnPos = (prefillSpawnPoint != null) ? prefillSpawnPoint.position : slots[i].position;
             Entrant e = Instantiate(entrantPrefab, spawnPos, Quaternion.identity);
-            e.transform.position = slots[i].position;
+            if (prefillSpawnPoint == null)
+                e.transform.position = slots[i].position;
             e.targetSlot = null;
             queue.Add(new Node { e = e });
         }
@@ -176,6 +177,8 @@ public class LineAnimation : MonoBehaviour
     private System.Collections.IEnumerator CallNextRoutine()
     {
         isCalling = true;
+        // A shift still stepping through the queue finishes first, so the front is taken from a settled line.
+        while (shifting) yield return null;
         currentAtDesk = queue[0].e;
         queue.RemoveAt(0);
 

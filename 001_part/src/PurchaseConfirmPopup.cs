@@ -37,7 +37,7 @@ public class PurchaseConfirmPopup : MonoBehaviour
         if (item == null) return;
 
         currentItem = item;
-        // The stored callback is never invoked in this class; confirming runs only OnYes.
+        // The stored callback runs in OnYes once the purchase has gone through.
         onConfirm = confirmCallback;
 
         if (icon != null) icon.sprite = item.itemImage;
@@ -91,6 +91,7 @@ public class PurchaseConfirmPopup : MonoBehaviour
             GlobalDataManager.Instance.AddItem(currentItem.itemType, 1);
 
             Debug.Log($"[구매 성공] {currentItem.itemName} 구매 완료. 잔액: {EconomyManager.Instance.currentMoney}");
+            onConfirm?.Invoke(currentItem);
 
             Hide();
         }

@@ -32,8 +32,9 @@ public class UI_ImageDarkFlash : MonoBehaviour
     // 버튼에 연결해서 실행
     public void PlayDarkFlash()
     {
-        // Calls are not blocked while playing, so overlapping flashes each restore originalColor
-        // when their own wait ends.
+        // A new call stops a flash still playing, so the latest press keeps the image dark for
+        // the whole duration.
+        StopAllCoroutines();
         StartCoroutine(DarkFlash());
     }
 
