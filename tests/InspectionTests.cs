@@ -38,7 +38,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job04_TutorialFiveInOrderThenGeneratedEntrants()
+    public void TutorialFiveInOrderThenGeneratedEntrants()
     {
         PlayToDesk();
         StageManager.Instance.currentTargetCount = 100;
@@ -81,7 +81,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job05_RemoteChecksTheEntrantAndMovesTheScreens()
+    public void RemoteChecksTheEntrantAndMovesTheScreens()
     {
         Desk();
         Click("Remote/Serial");
@@ -122,7 +122,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job06_DecisionsPayFineWaiveAndSave()
+    public void DecisionsPayFineWaiveAndSave()
     {
         Desk();
         Decide("Pass");
@@ -145,7 +145,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job07_DayEndSavesTheDayAndTheLastDayLoadsDayClear()
+    public void DayEndSavesTheDayAndTheLastDayLoadsDayClear()
     {
         Desk(8);
         for (int i = 0; i < 5; i++) Decide("Reject");
@@ -165,7 +165,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job08_ShopSlotsPopupBuyAndNpc()
+    public void ShopSlotsPopupBuyAndNpc()
     {
         Desk();
         Assert.Equal("Wash Spray", Text("Shop/Slot1/Name"));
@@ -196,7 +196,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job09_ItemSlotsShowOwnedItemsAndUseThem()
+    public void ItemSlotsShowOwnedItemsAndUseThem()
     {
         Desk();
         Assert.False(Active("Bag/Item1"));
@@ -215,7 +215,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job10_SprayCleansForABonusAndScannerTellsMachine()
+    public void SprayCleansForABonusAndScannerTellsMachine()
     {
         Desk(1);
         NextStained();
@@ -243,7 +243,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job11_BankruptcyWarnsTurnsMoneyRedAndLoadsTheEnding()
+    public void BankruptcyWarnsTurnsMoneyRedAndLoadsTheEnding()
     {
         Desk();
         EconomyManager.Instance.currentMoney = 30;
@@ -272,7 +272,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job12_HumanPassedWarnsWithSirenAndTypedMessageThenEnding()
+    public void HumanPassedWarnsWithSirenAndTypedMessageThenEnding()
     {
         Desk();
         Cur.IsHumanMask = true;
@@ -291,7 +291,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job16_NpcVoiceLineIsSynthesised()
+    public void NpcVoiceLineIsSynthesised()
     {
         Desk();
         Click("Shop/Npc");
@@ -305,7 +305,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job17_HoldEffectsShownOnlyWhileHeld()
+    public void HoldEffectsShownOnlyWhileHeld()
     {
         Desk();
         Assert.False(Active("Screen/Sound/FxA"));
@@ -330,7 +330,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job18_ManualToggleScrollFlashAndMoves()
+    public void ManualToggleScrollFlashAndMoves()
     {
         Desk();
         Assert.False(Active("Manual"));
@@ -360,7 +360,7 @@ public class InspectionTests : GameTest
     }
 
     [Fact]
-    public void Job19_EntrantLookByIndex()
+    public void EntrantLookByIndex()
     {
         Desk();
         Cur.Actual_HeadIndex = 3;

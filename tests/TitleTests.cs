@@ -35,7 +35,7 @@ public class TitleTests : GameTest
     static SpriteRenderer Part(Component robot, string name) => robot.transform.Find(name).GetComponent<SpriteRenderer>();
 
     [Fact]
-    public void Job01_TitleScreensNewGameContinueStartAndQuit()
+    public void TitleScreensNewGameContinueStartAndQuit()
     {
         Driver.LoadScene("TitleScene");
         foreach (var (button, screen) in new[] { ("Option", "Option"), ("More", "Second"), ("Credit", "Credit") })
@@ -88,7 +88,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job02_StoryShownWithGamePausedSkippedBySpaceAndNotShownOnceSeen()
+    public void StoryShownWithGamePausedSkippedBySpaceAndNotShownOnceSeen()
     {
         Driver.LoadScene("TitleScene");
         Click("Title/First/NewGame");
@@ -147,7 +147,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job03_SirenShowsSavedDayThenFrontEntrantWalksToDeskAndInspectionLoads()
+    public void SirenShowsSavedDayThenFrontEntrantWalksToDeskAndInspectionLoads()
     {
         Driver.LoadScene("TitleScene");
         Click("Title/First/NewGame");
@@ -193,13 +193,13 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job11_BankruptcyEndingReturnsToTitle() => EndingReturnsToTitle("Ending_Bankruptcy", "Bankrupt", "[폐기]");
+    public void BankruptcyEndingReturnsToTitle() => EndingReturnsToTitle("Ending_Bankruptcy", "Bankrupt", "[폐기]");
 
     [Fact]
-    public void Job12_HumanEndingReturnsToTitle() => EndingReturnsToTitle("Ending_Human", "Human", "[ 폐기 ]");
+    public void HumanEndingReturnsToTitle() => EndingReturnsToTitle("Ending_Human", "Human", "[ 폐기 ]");
 
     [Fact]
-    public void Job13_DayClearNarrationByClicksTypedLineGunshotClearThenTitle()
+    public void DayClearNarrationByClicksTypedLineGunshotClearThenTitle()
     {
         Driver.LoadScene("Ending_DayClear");
         Assert.StartsWith("[마지막", Text("Ending/Narration/Text"));
@@ -231,7 +231,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job14_CreditsScrollFasterSlowerStopAtEndAndEscapeToTitle()
+    public void CreditsScrollFasterSlowerStopAtEndAndEscapeToTitle()
     {
         Driver.LoadScene("TitleScene");
         Click("Title/First/Credit");
@@ -285,7 +285,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job15_MoneyDayAndItemsSurviveARestartAndDummySaveIsWrittenOrDeleted()
+    public void MoneyDayAndItemsSurviveARestartAndDummySaveIsWrittenOrDeleted()
     {
         Driver.LoadScene("TitleScene");
         Data.UpdateMoney(-250);
@@ -332,7 +332,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job16_TestBeepIsSynthesisedClickSoundPlaysAndMasterVolumeReachesSoundManager()
+    public void TestBeepIsSynthesisedClickSoundPlaysAndMasterVolumeReachesSoundManager()
     {
         Driver.LoadScene("TitleScene");
         var click = Get<AudioSource>("Title");
@@ -356,7 +356,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job17_MenuLabelsDarkenOnHoverAndRestore()
+    public void MenuLabelsDarkenOnHoverAndRestore()
     {
         Driver.LoadScene("TitleScene");
         var button = Find("Title/First/NewGame");
@@ -378,7 +378,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void Job19_LineRobotsGetRandomLooksDustToggleAndHierarchyPaths()
+    public void LineRobotsGetRandomLooksDustToggleAndHierarchyPaths()
     {
         Driver.LoadScene("Off_GamePlay");
         Driver.Frame();
