@@ -64,7 +64,7 @@ public static partial class Scenes
         Add<CreditsAutoManualScroll>(credit, "viewport", view, "content", list, "contentCanvasGroup", list.AddComponent<CanvasGroup>());
         Menu("Back", credit, ui.ShowFirst);
 
-        Add<USM>(root, "screens", new[] { first, option, second, credit });
+        Add<TitleScreenSwitcher>(root, "screens", new[] { first, option, second, credit });
     }
 
     static void OffGamePlay()

@@ -6,10 +6,10 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class TitleUIManager : MonoBehaviour
 {
-    public void ShowFirst() => USM.I.SwitchAbs((int)USM.S0.First);
-    public void ShowOption() => USM.I.SwitchAbs((int)USM.S0.Option);
-    public void ShowSecond() => USM.I.SwitchAbs((int)USM.S0.Second);
-    public void ShowCredit() => USM.I.SwitchAbs((int)USM.S0.Credit);
+    public void ShowFirst() => TitleScreenSwitcher.I.SwitchAbs((int)TitleScreenSwitcher.TitleScreen.First);
+    public void ShowOption() => TitleScreenSwitcher.I.SwitchAbs((int)TitleScreenSwitcher.TitleScreen.Option);
+    public void ShowSecond() => TitleScreenSwitcher.I.SwitchAbs((int)TitleScreenSwitcher.TitleScreen.Second);
+    public void ShowCredit() => TitleScreenSwitcher.I.SwitchAbs((int)TitleScreenSwitcher.TitleScreen.Credit);
 
     public void StartGameButton()
     {
