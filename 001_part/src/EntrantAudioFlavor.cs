@@ -73,7 +73,7 @@ public class EntrantAudioFlavor : MonoBehaviour
     private void ApplyFlavor(IdentificationData data)
     {
         // 입장객 별 고유성: Entrant_ID를 시드로 사용
-        var seed = (int)(unchecked(data.Entrant_ID != null ? data.Entrant_ID.GetHashCode() : UnityEngine.Random.Range(int.MinValue, int.MaxValue)));
+        var seed = data.Entrant_ID != null ? data.Entrant_ID.GetHashCode() : UnityEngine.Random.Range(int.MinValue, int.MaxValue);
         // The same Entrant_ID gives the same seed, so that entrant sounds the same each time it
         // loads within a run. A null ID gets a random seed.
         var rng = new System.Random(seed);
