@@ -12,7 +12,7 @@ public class GlobalDataManager : MonoBehaviour
     // 기존 데이터 (현재 진행 상황 등)
     public GameData Data = new GameData();
 
-    // [핵심 변경] 인벤토리를 Dictionary로 관리 (Type -> 개수)
+    // 인벤토리를 Dictionary로 관리 (Type -> 개수)
     public Dictionary<ShopItemType, int> inventory = new Dictionary<ShopItemType, int>();
 
     // --- 편의 기능: 상점 매니저가 Data 부르는 것을 덜 귀찮게 하기 위해 프로퍼티 추가 ---

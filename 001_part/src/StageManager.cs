@@ -8,7 +8,7 @@ public class StageManager : MonoBehaviour
 {
     public static StageManager Instance { get; private set; }
 
-    // [추가됨] 총 스테이지 수와 현재 스테이지 번호
+    // 총 스테이지 수와 현재 스테이지 번호
     public int maxStageCount = 10;
     public int currentStageIndex = 0;
 

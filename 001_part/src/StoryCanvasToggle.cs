@@ -35,7 +35,6 @@ public class StoryCanvasToggle : MonoBehaviour
     [Header("Disable Story Scripts After End")]
     [SerializeField] private MonoBehaviour[] storyScriptsToDisable; // Story 쪽에서 끄고 싶은 스크립트들
 
-    // ✅ 2) DEV RESET 키는 "인스펙터 필드"로
     [Header("DEV RESET (REMOVE LATER)")]
     [SerializeField] private KeyCode resetKey = KeyCode.R;
 
@@ -70,7 +69,7 @@ public class StoryCanvasToggle : MonoBehaviour
 
     private void Update()
     {
-        // ✅ 3) 개발용: 리셋 키 누르면 초기화
+        // ✅ 개발용: 리셋 키 누르면 초기화
         if (Input.GetKeyDown(resetKey))
         {
             StoryProgress.ResetStorySeen();
